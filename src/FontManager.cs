@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FontManager : MonoBehaviour {
+	
+	public Font bigFont;
+}
