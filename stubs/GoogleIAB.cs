@@ -29,6 +29,7 @@ public static class GoogleIAB
 	{
 		List<GooglePurchase> purchases = ownedForTest.ConvertAll(sku => new GooglePurchase { productId = sku });
 		List<GoogleSkuInfo> inventory = new List<string>(skus).ConvertAll(sku => new GoogleSkuInfo { productId = sku });
+		Debug.Log("billing: inventory of " + string.Join(", ", skus) + ", owned: " + (ownedForTest.Count == 0 ? "none" : string.Join(", ", ownedForTest)));
 		EngineLoop.Later(() => GoogleIABManager.AnswerInventory(purchases, inventory));
 	}
 

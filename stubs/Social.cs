@@ -18,7 +18,12 @@ namespace UnityEngine
 	public class LocalUser
 	{
 		public bool authenticated;
-		public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
+		public void Authenticate(Action<bool> callback)
+		{
+			authenticated = true;
+			Debug.Log("Social: local user signed in");
+			callback(true);
+		}
 	}
 
 	public static class Social
