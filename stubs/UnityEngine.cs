@@ -172,9 +172,9 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		float level = 1;
-		public bool mute, isPlaying;
+		public bool mute;
 		public float volume { get { return level; } set { level = value < 0 ? 0 : value > 1 ? 1 : value; } }
-		public void Play() { isPlaying = true; }
+		public void Play() { } // no sound device
 	}
 
 	public class WaitForSeconds
