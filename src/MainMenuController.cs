@@ -384,7 +384,7 @@ public partial class MainMenuController : MonoBehaviour {
 				settings.timeWhenAdLastShown = Time.time;
 				
 				if (Application.platform == RuntimePlatform.Android && settings.chineseVersion) {
-					AdunionIns.Instance.ShowFullScreenAdCs("gamestart");
+					// The Adunion full screen ad was shown at the top of Start
 				} else {
 					int randomStart = Random.Range(0,2);
 					if (randomStart == 0 && settings.TimesRevMobShown<settings.maxTimesRevMobShown){
@@ -458,7 +458,7 @@ public partial class MainMenuController : MonoBehaviour {
 		float pageDotRect = Screen.height * classicModePageDotSize;
 		float pageDotLeftMargin = classicModePageDotLeftMargin * Screen.width;
 		float pageDotTopMargin = classicModePageDotTopMargin * Screen.height;
-		int pagesCount = settings.TotalNumberOfLevels / (classicModeButtonsRowItems * 3) + 1;
+		int pagesCount = (settings.TotalNumberOfLevels - 1) / (classicModeButtonsRowItems * 3) + 1;
 		for (i=0; i<pagesCount; i++) {
 			float pdrX = pageDotLeftMargin + i * classicModePageDotPadding * Screen.width;
 			float pdrY = pageDotTopMargin + pageDotRect;
@@ -881,7 +881,7 @@ public partial class MainMenuController : MonoBehaviour {
 					eTime /= classicModeInertiaDuration;
 					float newVelocity = Mathf.Lerp(classicModeScrollVelocity, 0, eTime);
 					classicModeScrollPosition.x += newVelocity * Time.deltaTime;
-					if (eTime >= classicModeInertiaDuration) classicModeScrollVelocity = 0;
+					if (eTime >= 1) classicModeScrollVelocity = 0;
 				}
 				
 				if (classicModeScrollPosition.x > 0) {

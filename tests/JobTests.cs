@@ -191,7 +191,7 @@ public class JobTests
 		Scene.Load();
 
 		Assert.Contains("Adunion: set up", Scene.Log);
-		Assert.Equal(2, Scene.Count("Adunion: full screen ad shown for gamestart"));
+		Assert.Equal(1, Scene.Count("Adunion: full screen ad shown for gamestart")); // once, though the launch ad is due
 		Assert.Equal(1, Scene.Count("Adunion: banner ad shown at position 6"));
 		Assert.DoesNotContain("RevMob:", Scene.Log);
 		Scene.Tap("More games");
