@@ -527,8 +527,8 @@ public class GeneralSettings
 	private string TIMES_REVMOB_SHOWN_KEY = "timesRevMobShown";
 
 	[HideInInspector] public readonly int maxTimesRevMobShown = 20;
-	[HideInInspector] public readonly int maxTimesmovUpShown = 20;
-	[HideInInspector] public int timesmovUpShown = 0;
+	[HideInInspector] public readonly int maxTimesMoPubShown = 20;
+	[HideInInspector] public int timesMoPubShown = 0;
 
 	public virtual int TimesRevMobShown {
 		// Default 0 when never stored, the same outcome as the HasKey checks used elsewhere.

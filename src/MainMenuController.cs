@@ -390,8 +390,8 @@ public partial class MainMenuController : MonoBehaviour {
 					if (randomStart == 0 && settings.TimesRevMobShown<settings.maxTimesRevMobShown){
                         revmob.ShowFullscreen();
                         settings.TimesRevMobShown = settings.TimesRevMobShown+1;
-					}else if (randomStart == 1 && settings.maxTimesmovUpShown>settings.timesmovUpShown) {
-						settings.timesmovUpShown = settings.timesmovUpShown+1;
+					}else if (randomStart == 1 && settings.maxTimesMoPubShown>settings.timesMoPubShown) {
+						settings.timesMoPubShown = settings.timesMoPubShown+1;
     	                MoPubMultiPlatformManager.RequestInterstitialAd( MoPubMultiPlatformEventListener.MoPubFullscreenAdUnitId, string.Empty );
 					}else if (!settings.AreAdsRemoved){
                         appnextContext.Call("showBubble");

@@ -36,7 +36,7 @@ public class JobTests
 		int bubble = Scene.Count("appnext: bubble ad shown, app id YOUR_APPNEXT_APP_ID");
 		Assert.Equal(1, revMob + moPub + bubble);
 		Assert.Equal(revMob, settings.TimesRevMobShown);
-		Assert.Equal(moPub, settings.timesmovUpShown);
+		Assert.Equal(moPub, settings.timesMoPubShown);
 		Assert.Equal(2, settings.TotalLaunches);
 		Assert.DoesNotContain("DownloadedFrom", Scene.Log);
 	}

@@ -149,7 +149,7 @@ public class RuleTests
 		GeneralSettings settings = Scene.Fresh();
 		settings.TotalLaunches = 1;
 		settings.TimesRevMobShown = settings.maxTimesRevMobShown;
-		settings.timesmovUpShown = settings.maxTimesmovUpShown;
+		settings.timesMoPubShown = settings.maxTimesMoPubShown;
 		Scene.Load();
 		Assert.Contains("appnext: bubble ad shown", Scene.Log);
 		Assert.Equal(1, Scene.Count(" ad shown"));
