@@ -410,7 +410,7 @@ public class GeneralSettings
 		}
 	}
 
-	public virtual bool IsStealReported {
+	public virtual bool IsSteelReported {
 		get { return (PlayerPrefs.HasKey(STEEL_ACHIEVEMENT_KEY) && PlayerPrefs.GetInt(STEEL_ACHIEVEMENT_KEY) == 1); }
 		set { 
 			int valueInt = (value == false) ? 0 : 1;
