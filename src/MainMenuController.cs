@@ -455,14 +455,14 @@ public partial class MainMenuController : MonoBehaviour {
 		for (i=1; i<=settings.TotalNumberOfLevels; i++) classicModeButtons.Add(new ClassicLevelButton(i));
 		
 		// Prepare page-dots rects
-		float pageDotRect = Screen.height * classicModePageDotSize;
+		float pageDotSize = Screen.height * classicModePageDotSize;
 		float pageDotLeftMargin = classicModePageDotLeftMargin * Screen.width;
 		float pageDotTopMargin = classicModePageDotTopMargin * Screen.height;
 		int pagesCount = (settings.TotalNumberOfLevels - 1) / (classicModeButtonsRowItems * 3) + 1;
 		for (i=0; i<pagesCount; i++) {
 			float pdrX = pageDotLeftMargin + i * classicModePageDotPadding * Screen.width;
-			float pdrY = pageDotTopMargin + pageDotRect;
-			classicModePageDotRects.Add(new Rect(pdrX, pdrY, pageDotRect, pageDotRect));
+			float pdrY = pageDotTopMargin + pageDotSize;
+			classicModePageDotRects.Add(new Rect(pdrX, pdrY, pageDotSize, pageDotSize));
 		}
 	}
 	
@@ -481,10 +481,10 @@ public partial class MainMenuController : MonoBehaviour {
 	public Rect ComputeClassicModeBackRect() {
 		float x = classicModeButtonsMarginLeft * Screen.width;
 		float y = classicModeButtonsMarginTop * Screen.height * 1.1752f;
-		float aux = classicModeButtonsPadding * Screen.width;
+		float padding = classicModeButtonsPadding * Screen.width;
 		float buttonSize = classicModeButtonSize * Screen.height;
-		float newX = x - aux - buttonSize + classicModeScrollPosition.x;
-		float newY = y + aux*2 + buttonSize*2;
+		float newX = x - padding - buttonSize + classicModeScrollPosition.x;
+		float newY = y + padding*2 + buttonSize*2;
 		return new Rect(newX, newY, buttonSize, buttonSize);
 	}
 	
@@ -607,11 +607,11 @@ public partial class MainMenuController : MonoBehaviour {
 	}
 	
 	public Rect ComputeRemoveAdsRect() {
-		float otherAppsY;
-		float otherAppsX = removeAdsLeftMargin * Screen.width;
-		otherAppsY = removeAdsTopMargin * Screen.height - classicModeRect.height;
+		float removeAdsY;
+		float removeAdsX = removeAdsLeftMargin * Screen.width;
+		removeAdsY = removeAdsTopMargin * Screen.height - classicModeRect.height;
 			
-		return new Rect(otherAppsX, otherAppsY, classicModeRect.width, classicModeRect.height);
+		return new Rect(removeAdsX, removeAdsY, classicModeRect.width, classicModeRect.height);
 	}
 	
 	public void DrawRemoveAdsButton() {
@@ -688,12 +688,12 @@ public partial class MainMenuController : MonoBehaviour {
 		GUISkin oldSkin = GUI.skin;
 		InstructionsSkin.label.font = fonts.bigFont;
 		GUI.skin = InstructionsSkin; 
-		GUI.Label(ComputeInstructionsRect2(), Poem[0] + "\n"+ Poem[1] + "\n"+ Poem[2] + "\n"+ Poem[3]);
+		GUI.Label(ComputeInstructionsTextRect(), Poem[0] + "\n"+ Poem[1] + "\n"+ Poem[2] + "\n"+ Poem[3]);
 		GUI.skin = oldSkin;
 		
 	}
 	
-	public Rect ComputeInstructionsRect2() {
+	public Rect ComputeInstructionsTextRect() {
 			return new Rect(Screen.width*0.01f, Screen.height*0.40f, 0, 0);
 	}
 	
@@ -731,9 +731,9 @@ public partial class MainMenuController : MonoBehaviour {
 	public Rect ComputeSettingsKeyOption(int position) {
 		var rect = ComputeSettingsValueOption(position);
 		float keyWidth = settingsKeyWidth * Screen.width;
-		float newWidth = rect.x - keyWidth;
+		float x = rect.x - keyWidth;
 		
-		return new Rect(newWidth, rect.y, keyWidth, rect.height);
+		return new Rect(x, rect.y, keyWidth, rect.height);
 	}
 	
 	
@@ -824,8 +824,8 @@ public partial class MainMenuController : MonoBehaviour {
 		if (webTitleRect.x < -webTitleRect.width) webTitleRect.x = webTitleRect.width + webTitleRect.x;
 		GUI.DrawTexture(webTitleRect, webTitleImage);
 		webTitleRect.x -= Time.deltaTime * webTitleSpeed * Screen.width;
-		var lowerRect = new Rect(webTitleRect.x + webTitleRect.width, webTitleRect.y, webTitleRect.width, webTitleRect.height);
-		GUI.DrawTexture(lowerRect, webTitleImage);
+		var nextRect = new Rect(webTitleRect.x + webTitleRect.width, webTitleRect.y, webTitleRect.width, webTitleRect.height);
+		GUI.DrawTexture(nextRect, webTitleImage);
 		
 		GUI.DrawTexture(titleRect, titleImage);
 	}
@@ -860,15 +860,15 @@ public partial class MainMenuController : MonoBehaviour {
 		float lastPageX = -(classicModeScrollGoalPage * Screen.width);
 		
 		if (classicModeFullPageScrollTriggered) {
-			var newFpsX = Mathf.Sign(classicModeScrollVelocity) * classicModeScrollGoalVelocity * Time.deltaTime;
-			if ((classicModeScrollVelocity < 0 && classicModeScrollPosition.x+newFpsX <= lastPageX) ||
-				(classicModeScrollVelocity > 0 && classicModeScrollPosition.x+newFpsX >= lastPageX)) { // Eureka!
+			var fullPageScrollStepX = Mathf.Sign(classicModeScrollVelocity) * classicModeScrollGoalVelocity * Time.deltaTime;
+			if ((classicModeScrollVelocity < 0 && classicModeScrollPosition.x+fullPageScrollStepX <= lastPageX) ||
+				(classicModeScrollVelocity > 0 && classicModeScrollPosition.x+fullPageScrollStepX >= lastPageX)) { // Eureka!
 				classicModeFullPageScrollTriggered = false;
 				classicModeScrollVelocity = 0;
 				classicModeScrollPosition.x = lastPageX;
 				classicModeCurrentPage = classicModeScrollGoalPage;
 			} else {
-				classicModeScrollPosition.x += newFpsX;
+				classicModeScrollPosition.x += fullPageScrollStepX;
 			}
 		} else {
 			var numPages = (settings.TotalNumberOfLevels - 1) / (classicModeButtonsRowItems * 3);
@@ -1141,12 +1141,12 @@ public partial class MainMenuController : MonoBehaviour {
             	DrawBackButton(ComputeClassicModeBackRect());
             	
             	// Draw page-dots
-            	var count = 0;
+            	var page = 0;
             	foreach (Rect pdr in classicModePageDotRects) {
-            		Texture dotTexture = count!=classicModeCurrentPage ? classicModePageDotTexture : 
+            		Texture dotTexture = page!=classicModeCurrentPage ? classicModePageDotTexture : 
             																	   classicModePageDotSelectedTexture;
             		GUI.DrawTexture(pdr, dotTexture);
-            		count++;
+            		page++;
             	}
             	
             break;
