@@ -671,7 +671,6 @@ public partial class MainMenuController : MonoBehaviour {
 	}
 	
 	public Rect ComputeInstructionsBackRect() {
-		float margin = settingsVerticalPadding * Screen.height * 4;
 		float size = classicModeButtonSize * Screen.height;
 		float x = settingsBackIPhonePosition.x * Screen.width;
 		float y = Screen.height - (settingsBackIPhonePosition.y * Screen.height + size);
@@ -679,16 +678,12 @@ public partial class MainMenuController : MonoBehaviour {
 	}
 	
 	public void DrawInstructionsSheet(){
-		int i = 0;
-		string[] Poem = null;
-
-		for ( i = 0 ; i < 5 ; i ++)
-			Poem = InstructionsText.Split("," [0] );
+		string[] instructionLines = InstructionsText.Split(',');
 			
 		GUISkin oldSkin = GUI.skin;
 		InstructionsSkin.label.font = fonts.bigFont;
 		GUI.skin = InstructionsSkin; 
-		GUI.Label(ComputeInstructionsTextRect(), Poem[0] + "\n"+ Poem[1] + "\n"+ Poem[2] + "\n"+ Poem[3]);
+		GUI.Label(ComputeInstructionsTextRect(), instructionLines[0] + "\n"+ instructionLines[1] + "\n"+ instructionLines[2] + "\n"+ instructionLines[3]);
 		GUI.skin = oldSkin;
 		
 	}
@@ -738,7 +733,6 @@ public partial class MainMenuController : MonoBehaviour {
 	
 	
 	public Rect ComputeSettingsBackRect() {
-		float margin = settingsVerticalPadding * Screen.height * 4;
 		float size = classicModeButtonSize * Screen.height;
 		float x = settingsBackIPhonePosition.x * Screen.width;
 		float y = Screen.height - (settingsBackIPhonePosition.y * Screen.height + size);
