@@ -6,7 +6,7 @@ using Xunit;
 public class JobTests
 {
 	[Fact]
-	public void Job01_StartUpShowsTheStoredSettingsAndSetsUpTheServices()
+	public void StartUpShowsTheStoredSettingsAndSetsUpTheServices()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		settings.IsMusicEnabled = false;
@@ -25,7 +25,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_TheSecondLaunchShowsOneAd()
+	public void TheSecondLaunchShowsOneAd()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		settings.TotalLaunches = 1;
@@ -42,7 +42,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_TheMainScreenHighlightsAndFades()
+	public void TheMainScreenHighlightsAndFades()
 	{
 		Scene.Fresh();
 		MainMenuController menu = Scene.Load();
@@ -64,7 +64,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_EndlessModeFadesTheMusicAndLoadsEndlessMode()
+	public void EndlessModeFadesTheMusicAndLoadsEndlessMode()
 	{
 		Scene.Fresh().IsTutorialDone = true;
 		MainMenuController menu = Scene.Load();
@@ -77,7 +77,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_TutorialLoadsTheTutorial()
+	public void TutorialLoadsTheTutorial()
 	{
 		Scene.Fresh();
 		Scene.Load();
@@ -89,7 +89,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_ClassicLevelSelectTurnsItsPagesAndGoesBack()
+	public void ClassicLevelSelectTurnsItsPagesAndGoesBack()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		settings.IsTutorialDone = true;
@@ -121,7 +121,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_ALevelButtonLoadsItsLevel()
+	public void ALevelButtonLoadsItsLevel()
 	{
 		Scene.Fresh().IsTutorialDone = true;
 		MainMenuController menu = Scene.Load();
@@ -137,7 +137,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_SettingsFlipAndAreStored()
+	public void SettingsFlipAndAreStored()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		MainMenuController menu = Scene.Load();
@@ -170,7 +170,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_RemoveAdsFailsUnpaid()
+	public void RemoveAdsFailsUnpaid()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		Scene.Load();
@@ -183,7 +183,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_TheChineseBuildShowsAdunionAdsAndOpensItsLinks()
+	public void TheChineseBuildShowsAdunionAdsAndOpensItsLinks()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		settings.chineseVersion = true;
@@ -210,7 +210,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_EscapeQuits()
+	public void EscapeQuits()
 	{
 		Scene.Fresh();
 		Scene.Load();
@@ -221,7 +221,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_SettingsLiveInPlayerPrefsUnderTheirKeys()
+	public void SettingsLiveInPlayerPrefsUnderTheirKeys()
 	{
 		GeneralSettings settings = Scene.Fresh();
 		settings.IsAudioEnabled = false;
@@ -235,7 +235,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_SignInReportsTheFirstAchievement()
+	public void SignInReportsTheFirstAchievement()
 	{
 		Scene.Fresh();
 		Social.localUser.Authenticate(SocialGame.GetInstance().ProcessAuthentication);
